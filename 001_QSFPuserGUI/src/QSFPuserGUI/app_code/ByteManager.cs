@@ -1,0 +1,3 @@
+namespace QSFPuserGUI.app_code
+{
+}
