@@ -902,8 +902,5 @@ namespace QSFPuserGUI
             }
             ResumeMonitor();
         }
-        #region Nested type: SetTextBoxDelegate
-        delegate void SetTextBoxDelegate(object[] parameters);
-        #endregion
     }
 }

@@ -1,10 +1,5 @@
-using QSFPuserGUI.app_code.Drivers;
 using System.Windows.Controls;
-using WrapperQSFPPassive;
 using QSFPuserGUI.app_code;
-using QSFPuserGUI.app_code.TestPageFramework;
-using QSFPuserGUI.app_code.IDeviceResources;
-using QSFPuserGUI.app_code.ActionDeviceResources;
 using QSFPuserGUI.app_code.MSA;
 using System.Runtime.CompilerServices;
 using System.Windows;
