@@ -369,7 +369,7 @@ namespace QSFPuserGUI
             rb_Rx2MaskLOS.IsChecked = msaManager.IsBitSet(readvalue, BITS.BIT1);
             rb_Rx1MaskLOS.IsChecked = msaManager.IsBitSet(readvalue, BITS.BIT0);
 
-            readvalue = msaManager.StringIntoValue(hexvalue);
+            readvalue = msaManager.ReadAddress(0x65, 0);
             rb_Tx4MaskFault.IsChecked = msaManager.IsBitSet(readvalue, BITS.BIT3);
             rb_Tx3MaskFault.IsChecked = msaManager.IsBitSet(readvalue, BITS.BIT2);
             rb_Tx2MaskFault.IsChecked = msaManager.IsBitSet(readvalue, BITS.BIT1);

@@ -68,7 +68,7 @@ namespace QSFPuserGUI
             {
                 return;
             }
-            fPage00 = new FileStream(dlgSave.FileName.Replace(".csv", "") + ".csv", FileMode.OpenOrCreate, FileAccess.Write, FileShare.ReadWrite);
+            fPage00 = new FileStream(dlgSave.FileName.Replace(".csv", "") + ".csv", FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
             sPage00 = new StreamWriter(fPage00, Encoding.ASCII);
             sPage00.WriteLine(DateTime.Now);
             sPage00.WriteLine("QSFP passive host: Page00");
@@ -661,28 +661,28 @@ namespace QSFPuserGUI
                     ee0_data = ee0_data & 0xf0;                 //clear the Ch1 amp
                     int value0 = 0;
                     Rx_ee0_data = ee0_data | value0;            //update ch1
-                    msaManager.I2CWrite(0xef, Rx_ee0_data);
+                    msaManager.I2CWrite(0xee, Rx_ee0_data);
                     break;
                 case 1:
                     ee0_data = msaManager.ReadAddress(0xee, 0);   //Get the RX amp Ch0 and Ch1
                     ee0_data = ee0_data & 0xf0;                 //clear the Ch1 amp
                     int value1 = 1;
                     Rx_ee0_data = ee0_data | value1;            //update ch1
-                    msaManager.I2CWrite(0xef, value1);
+                    msaManager.I2CWrite(0xee, Rx_ee0_data);
                     break;
                 case 2:
                     ee0_data = msaManager.ReadAddress(0xee, 0);   //Get the RX amp Ch0 and Ch1
                     ee0_data = ee0_data & 0xf0;                 //clear the Ch1 amp
                     int value2 = 2;
                     Rx_ee0_data = ee0_data | value2;            //update ch1
-                    msaManager.I2CWrite(0xef, Rx_ee0_data);
+                    msaManager.I2CWrite(0xee, Rx_ee0_data);
                     break;
                 case 3:
                     ee0_data = msaManager.ReadAddress(0xee, 0);   //Get the RX amp Ch0 and Ch1
                     ee0_data = ee0_data & 0xf0;                 //clear the Ch1 amp
                     int value3 = 3;
                     Rx_ee0_data = ee0_data | value3;            //update ch1
-                    msaManager.I2CWrite(0xef, value3);
+                    msaManager.I2CWrite(0xee, Rx_ee0_data);
                     break;
             }
 
@@ -695,7 +695,7 @@ namespace QSFPuserGUI
             int Rx_ee0_data = 0;
             PauseMonitor();
             msaManager.I2CWrite(127, 3);
-            switch (Rx_amp0.SelectedIndex)
+            switch (Rx_amp2.SelectedIndex)
             {
                 case 0:
                     ee0_data = msaManager.ReadAddress(0xef, 0);   //Get the RX amp Ch0 and Ch1
@@ -703,7 +703,7 @@ namespace QSFPuserGUI
                     int value0 = 0;
                     value0 <<= 4;
                     Rx_ee0_data = ee0_data | value0;            //update ch0
-                    msaManager.I2CWrite(0xee, Rx_ee0_data);
+                    msaManager.I2CWrite(0xef, Rx_ee0_data);
                     break;
                 case 1:
                     ee0_data = msaManager.ReadAddress(0xef, 0);   //Get the RX amp Ch0 and Ch1
@@ -711,7 +711,7 @@ namespace QSFPuserGUI
                     int value1 = 1;
                     value1 <<= 4;
                     Rx_ee0_data = ee0_data | value1;            //update ch0
-                    msaManager.I2CWrite(0xee, value1);
+                    msaManager.I2CWrite(0xef, Rx_ee0_data);
                     break;
                 case 2:
                     ee0_data = msaManager.ReadAddress(0xef, 0);   //Get the RX amp Ch0 and Ch1
@@ -719,7 +719,7 @@ namespace QSFPuserGUI
                     int value2 = 2;
                     value2 <<= 4;
                     Rx_ee0_data = ee0_data | value2;            //update ch0
-                    msaManager.I2CWrite(0xee, Rx_ee0_data);
+                    msaManager.I2CWrite(0xef, Rx_ee0_data);
                     break;
                 case 3:
                     ee0_data = msaManager.ReadAddress(0xef, 0);   //Get the RX amp Ch0 and Ch1
@@ -727,7 +727,7 @@ namespace QSFPuserGUI
                     int value3 = 3;
                     value3 <<= 4;
                     Rx_ee0_data = ee0_data | value3;            //update ch0
-                    msaManager.I2CWrite(0xee, value3);
+                    msaManager.I2CWrite(0xef, Rx_ee0_data);
                     break;
             }
             ResumeMonitor();
@@ -739,7 +739,7 @@ namespace QSFPuserGUI
             int Rx_ee0_data = 0;
             PauseMonitor();
             msaManager.I2CWrite(127, 3);
-            switch (Rx_amp1.SelectedIndex)
+            switch (Rx_amp3.SelectedIndex)
             {
                 case 0:
                     ee0_data = msaManager.ReadAddress(0xef, 0);   //Get the RX amp Ch0 and Ch1
@@ -753,7 +753,7 @@ namespace QSFPuserGUI
                     ee0_data = ee0_data & 0xf0;                 //clear the Ch1 amp
                     int value1 = 1;
                     Rx_ee0_data = ee0_data | value1;            //update ch1
-                    msaManager.I2CWrite(0xef, value1);
+                    msaManager.I2CWrite(0xef, Rx_ee0_data);
                     break;
                 case 2:
                     ee0_data = msaManager.ReadAddress(0xef, 0);   //Get the RX amp Ch0 and Ch1
@@ -767,7 +767,7 @@ namespace QSFPuserGUI
                     ee0_data = ee0_data & 0xf0;                 //clear the Ch1 amp
                     int value3 = 3;
                     Rx_ee0_data = ee0_data | value3;            //update ch1
-                    msaManager.I2CWrite(0xef, value3);
+                    msaManager.I2CWrite(0xef, Rx_ee0_data);
                     break;
             }
             ResumeMonitor();

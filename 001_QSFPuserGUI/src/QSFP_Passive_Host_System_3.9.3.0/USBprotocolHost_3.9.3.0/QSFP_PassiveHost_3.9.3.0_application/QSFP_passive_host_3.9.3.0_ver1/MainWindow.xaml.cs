@@ -377,32 +377,32 @@ namespace QSFPuserGUI
             // ******** Write Temperature Info ****** //
             
             // ------- High Alarm address 128
-            this.msaManager.I2CWrite(128, Byte.Parse(this.tb_TempAlarmHigh.Text.Substring(0, 2)));
-            this.msaManager.I2CWrite(129, Byte.Parse(this.tb_TempAlarmHigh.Text.Substring(2, 2)));
+            this.msaManager.I2CWrite(128, Byte.Parse(this.tb_TempAlarmHigh.Text.Substring(0, 2), System.Globalization.NumberStyles.HexNumber));
+            this.msaManager.I2CWrite(129, Byte.Parse(this.tb_TempAlarmHigh.Text.Substring(2, 2), System.Globalization.NumberStyles.HexNumber));
             // ------- Low Alarm address 130
-            this.msaManager.I2CWrite(130, Byte.Parse(this.tb_TempAlarmLow.Text.Substring(0, 2)));
-            this.msaManager.I2CWrite(131, Byte.Parse(this.tb_TempAlarmLow.Text.Substring(2, 2)));
+            this.msaManager.I2CWrite(130, Byte.Parse(this.tb_TempAlarmLow.Text.Substring(0, 2), System.Globalization.NumberStyles.HexNumber));
+            this.msaManager.I2CWrite(131, Byte.Parse(this.tb_TempAlarmLow.Text.Substring(2, 2), System.Globalization.NumberStyles.HexNumber));
             // ------  High Warning address 132
-            this.msaManager.I2CWrite(132, Byte.Parse(this.tb_TempWarnHigh.Text.Substring(0, 2)));
-            this.msaManager.I2CWrite(133, Byte.Parse(this.tb_TempWarnHigh.Text.Substring(2, 2)));
+            this.msaManager.I2CWrite(132, Byte.Parse(this.tb_TempWarnHigh.Text.Substring(0, 2), System.Globalization.NumberStyles.HexNumber));
+            this.msaManager.I2CWrite(133, Byte.Parse(this.tb_TempWarnHigh.Text.Substring(2, 2), System.Globalization.NumberStyles.HexNumber));
             // ------  Low Warning address 134
-            this.msaManager.I2CWrite(134, Byte.Parse(this.tb_TemWarnLow.Text.Substring(0, 2)));
-            this.msaManager.I2CWrite(135, Byte.Parse(this.tb_TemWarnLow.Text.Substring(2, 2)));
+            this.msaManager.I2CWrite(134, Byte.Parse(this.tb_TemWarnLow.Text.Substring(0, 2), System.Globalization.NumberStyles.HexNumber));
+            this.msaManager.I2CWrite(135, Byte.Parse(this.tb_TemWarnLow.Text.Substring(2, 2), System.Globalization.NumberStyles.HexNumber));
 
             // ******** Write Voltage Info ****** //
 
             // -------- High Alarm address 144
-            this.msaManager.I2CWrite(144, Byte.Parse(this.tb_SupplyVoltageAlarmHigh.Text.Substring(0, 2)));
-            this.msaManager.I2CWrite(145, Byte.Parse(this.tb_SupplyVoltageAlarmHigh.Text.Substring(2, 2)));
+            this.msaManager.I2CWrite(144, Byte.Parse(this.tb_SupplyVoltageAlarmHigh.Text.Substring(0, 2), System.Globalization.NumberStyles.HexNumber));
+            this.msaManager.I2CWrite(145, Byte.Parse(this.tb_SupplyVoltageAlarmHigh.Text.Substring(2, 2), System.Globalization.NumberStyles.HexNumber));
             // -------- Low Alarm address 146
-            this.msaManager.I2CWrite(146, Byte.Parse(this.tb_SupplyVoltageAlarmLow.Text.Substring(0, 2)));
-            this.msaManager.I2CWrite(147, Byte.Parse(this.tb_SupplyVoltageAlarmLow.Text.Substring(2, 2)));
+            this.msaManager.I2CWrite(146, Byte.Parse(this.tb_SupplyVoltageAlarmLow.Text.Substring(0, 2), System.Globalization.NumberStyles.HexNumber));
+            this.msaManager.I2CWrite(147, Byte.Parse(this.tb_SupplyVoltageAlarmLow.Text.Substring(2, 2), System.Globalization.NumberStyles.HexNumber));
             // --------- High Warning address 148
-            this.msaManager.I2CWrite(148, Byte.Parse(this.tb_SupplyVoltageWarnHigh.Text.Substring(0, 2)));
-            this.msaManager.I2CWrite(149, Byte.Parse(this.tb_SupplyVoltageWarnHigh.Text.Substring(2, 2)));
+            this.msaManager.I2CWrite(148, Byte.Parse(this.tb_SupplyVoltageWarnHigh.Text.Substring(0, 2), System.Globalization.NumberStyles.HexNumber));
+            this.msaManager.I2CWrite(149, Byte.Parse(this.tb_SupplyVoltageWarnHigh.Text.Substring(2, 2), System.Globalization.NumberStyles.HexNumber));
             // --------- Low Warning address 150
-            this.msaManager.I2CWrite(150, Byte.Parse(this.tb_SupplyVoltageWarnLow.Text.Substring(0, 2)));
-            this.msaManager.I2CWrite(151, Byte.Parse(this.tb_SupplyVoltageWarnLow.Text.Substring(2, 2)));
+            this.msaManager.I2CWrite(150, Byte.Parse(this.tb_SupplyVoltageWarnLow.Text.Substring(0, 2), System.Globalization.NumberStyles.HexNumber));
+            this.msaManager.I2CWrite(151, Byte.Parse(this.tb_SupplyVoltageWarnLow.Text.Substring(2, 2), System.Globalization.NumberStyles.HexNumber));
             //11.19 add
             ResumeMonitor();
         
@@ -956,6 +956,9 @@ namespace QSFPuserGUI
                 if (!(int.TryParse(this.msaTable.Rows[i][1].ToString(), System.Globalization.NumberStyles.HexNumber, ci, out temp)))
                 {
                     MessageBox.Show("Invalid File format.", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                    this.sr.Close();
+                    this.ResumeMonitor();
+                    this.softwarePause = false;
                     return;
                 }
                 
