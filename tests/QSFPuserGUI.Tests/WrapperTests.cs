@@ -29,6 +29,28 @@ namespace QSFPuserGUI.Tests
         }
 
         [Fact]
+        public void OpensAndClosesBeforeTheAdaptersAreCounted()
+        {
+            WrapperQSFPPassiveHost.WrapperQSFPPassiveHost host = new WrapperQSFPPassiveHost.WrapperQSFPPassiveHost();
+            Assert.Equal(MPResult.MPUSB_SUCCES, host.OpenUSBPort(0));
+            Assert.True(host.IsConnected(0));
+            Assert.Equal(MPResult.MPUSB_SUCCES, host.CloseUSBPort(0));
+            Assert.False(host.IsConnected(0));
+
+            System.Environment.SetEnvironmentVariable("ML4021_DEVICES", "0");
+            try
+            {
+                host = new WrapperQSFPPassiveHost.WrapperQSFPPassiveHost();
+                Assert.Equal(0u, host.GetDeviceCount());
+                Assert.Equal(MPResult.MPUSB_FAIL, host.CloseUSBPort(0));
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("ML4021_DEVICES", null);
+            }
+        }
+
+        [Fact]
         public void RefusesI2CWhenNotConnected()
         {
             WrapperQSFPPassiveHost.WrapperQSFPPassiveHost host = new WrapperQSFPPassiveHost.WrapperQSFPPassiveHost();

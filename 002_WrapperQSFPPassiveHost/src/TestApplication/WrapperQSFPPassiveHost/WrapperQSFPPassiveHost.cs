@@ -115,6 +115,7 @@ namespace WrapperQSFPPassiveHost
             MPResult Statut = apiOpenUSBPort(ClassInstance);
             if (Statut == MPResult.MPUSB_SUCCES)
             {
+                if (isConnected == null || ClassInstance >= isConnected.Length) GetDeviceCount();
                 isConnected[ClassInstance] = true;
             }
             return Statut;
@@ -124,7 +125,8 @@ namespace WrapperQSFPPassiveHost
         {
             bool err = false;
             err = apiCloseUSBPort(ClassInstance);
-            isConnected[ClassInstance] = !err;
+            if (isConnected != null && ClassInstance < isConnected.Length)
+                isConnected[ClassInstance] = !err;
 
             if (err == false)
                 return MPResult.MPUSB_FAIL;
