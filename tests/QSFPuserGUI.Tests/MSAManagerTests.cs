@@ -123,10 +123,12 @@ namespace QSFPuserGUI.Tests
             msa.RxApplicationSelect(89, "A");
             msa.RxApplicationSelect(90, "1F3");
             msa.RxApplicationSelect(91, "g5");
+            msa.RxApplicationSelect(92, "G7");
 
             Assert.Equal(0x0A, Read(0, 89));
             Assert.Equal(0x1F, Read(0, 90));
             Assert.Equal(0x05, Read(0, 91));
+            Assert.Equal(0x07, Read(0, 92));
         }
     }
 
@@ -220,8 +222,9 @@ namespace QSFPuserGUI.Tests
         [Fact]
         public void RefusesAnEmptyOrOutOfRangeAddress()
         {
-            string empty = "", past = "256", negative = "-1", last = "255";
+            string empty = "", past = "256", negative = "-1", last = "255", letters = "1a";
             Assert.False(msa.VerifyAddress(ref empty));
+            Assert.False(msa.VerifyAddress(ref letters));
             Assert.False(msa.VerifyAddress(ref past));
             Assert.False(msa.VerifyAddress(ref negative));
             Assert.True(msa.VerifyAddress(ref last));

@@ -42,15 +42,29 @@ namespace QSFPuserGUI
             sp = new StreamReader(dlgOpen.FileName);
             PauseMonitor();
             softwarePause = true;
+            //an invalid file leaves the table as it was
+            msaTable.AcceptChanges();
             sp.ReadLine();
             sp.ReadLine();
             sp.ReadLine();
             string[] data;
+            int intOut = 0;
             int cnt = 128;
-            while (sp.Peek() > 0)
+            while (sp.Peek() > 0 && cnt < 256)
             {
                 data = sp.ReadLine().Split(',');
-                msaTable.Rows[cnt][1] = data[1].Remove(0, 2);
+                msaTable.Rows[cnt][1] = data.Length > 1 && data[1].Length > 1 ? data[1].Remove(0, 2) : "";
+                if (!int.TryParse(msaTable.Rows[cnt][1].ToString(), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out intOut))
+                {
+                    MessageBox.Show("Invalid File format.", "Error", MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+                    msaTable.RejectChanges();
+                    sp.Close();
+                    ResumeMonitor();
+                    softwarePause = false;
+                    return;
+                }
+                msaTable.Rows[cnt][2] = intOut;
+                msaTable.Rows[cnt][3] = Convert.ToChar(intOut);
                 cnt++;
             }
             msaGrid.DataSource = msaTable.Copy();
@@ -319,7 +333,15 @@ namespace QSFPuserGUI
         }
         private void btn_setPageNum_Click(object sender, RoutedEventArgs e)
         {
-            MemPage = Convert.ToByte(tbox_pageNum.Text);
+            byte page;
+            if (byte.TryParse(tbox_pageNum.Text, out page))
+            {
+                MemPage = page;
+            }
+            else
+            {
+                MessageBox.Show("Error: Page Required (0 to 255)");
+            }
         }
         #endregion
 
@@ -572,10 +594,10 @@ namespace QSFPuserGUI
 
                 ResumeMonitor();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
-                return;
+                ResumeMonitor();
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -824,15 +846,29 @@ namespace QSFPuserGUI
             sp = new StreamReader(dlgOpen.FileName);
             PauseMonitor();
             softwarePause = true;
+            //an invalid file leaves the table as it was
+            msaTable.AcceptChanges();
             sp.ReadLine();
             sp.ReadLine();
             sp.ReadLine();
             string[] data;
+            int intOut = 0;
             int cnt = 128;
-            while (sp.Peek() > 0)
+            while (sp.Peek() > 0 && cnt < 256)
             {
                 data = sp.ReadLine().Split(',');
-                msaTable.Rows[cnt][1] = data[1].Remove(0, 2);
+                msaTable.Rows[cnt][1] = data.Length > 1 && data[1].Length > 1 ? data[1].Remove(0, 2) : "";
+                if (!int.TryParse(msaTable.Rows[cnt][1].ToString(), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out intOut))
+                {
+                    MessageBox.Show("Invalid File format.", "Error", MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+                    msaTable.RejectChanges();
+                    sp.Close();
+                    ResumeMonitor();
+                    softwarePause = false;
+                    return;
+                }
+                msaTable.Rows[cnt][2] = intOut;
+                msaTable.Rows[cnt][3] = Convert.ToChar(intOut);
                 cnt++;
             }
             msaGrid1.DataSource = msaTable.Copy();
@@ -855,17 +891,20 @@ namespace QSFPuserGUI
             var provider = CultureInfo.InvariantCulture;
             PauseMonitor();
             softwarePause = true;
+            //an invalid file leaves the table as it was
+            msaTable.AcceptChanges();
             sr.ReadLine();
             sr.ReadLine();
             sr.ReadLine();
             int incrementor = 0;
             for (int cnt = 0; cnt < 640; cnt++)
             {
-                data = sr.ReadLine().Split(',');
-                msaTable.Rows[incrementor][1] = data[1].Remove(0, 2);
+                data = (sr.ReadLine() ?? "").Split(',');
+                msaTable.Rows[incrementor][1] = data.Length > 1 && data[1].Length > 1 ? data[1].Remove(0, 2) : "";
                 if (!int.TryParse(msaTable.Rows[incrementor][1].ToString(), System.Globalization.NumberStyles.HexNumber, provider, out intOut))
                 {
                     MessageBox.Show("Invalid File format.", "Error", MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+                    msaTable.RejectChanges();
                     sr.Close();
                     ResumeMonitor();
                     softwarePause = false;

@@ -21,7 +21,11 @@ namespace QSFPuserGUI
                 mw.MulThread.Start();
                 mw.Show();
             }
-            catch { }
+            catch (System.Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                Shutdown();
+            }
         }
     }
 }

@@ -182,8 +182,7 @@ namespace QSFPuserGUI.app_code.MSA
             }
             else
             {
-                i = Convert.ToInt32(textEntry);
-                if (i < 0 || i > 255)
+                if (!int.TryParse(textEntry, out i) || i < 0 || i > 255)
                 {
                     return false;
                 }
@@ -212,7 +211,7 @@ namespace QSFPuserGUI.app_code.MSA
         {
             for (int i = 0; i < str.Length; i++)
             {
-                if (str[i] < '0' || str[i] > 'f')
+                if (!Uri.IsHexDigit(str[i]))
                 {
                     str = str.Replace(str[i], '0');
                 }

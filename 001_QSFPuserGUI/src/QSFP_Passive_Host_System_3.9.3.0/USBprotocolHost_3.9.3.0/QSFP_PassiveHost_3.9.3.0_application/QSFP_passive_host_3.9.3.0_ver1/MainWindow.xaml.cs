@@ -368,6 +368,27 @@ namespace QSFPuserGUI
 
         private void b_WriteThresholds_Click(object sender, RoutedEventArgs e)
         {
+            //check controller is connect or not
+            if (!this.msaManager.IsConnected())
+            {
+                this.lb_DisplayStatus.Items.Clear();
+                this.lb_DisplayStatus.Items.Add("Please Connect to the device");
+                return;
+            }
+
+            //every threshold needs its 4 hex digits before any is written
+            Byte thresholdByte;
+            foreach (System.Windows.Controls.TextBox threshold in new System.Windows.Controls.TextBox[] { this.tb_TempAlarmHigh, this.tb_TempAlarmLow, this.tb_TempWarnHigh, this.tb_TemWarnLow,
+                this.tb_SupplyVoltageAlarmHigh, this.tb_SupplyVoltageAlarmLow, this.tb_SupplyVoltageWarnHigh, this.tb_SupplyVoltageWarnLow })
+            {
+                if (threshold.Text.Length < 4 || !Byte.TryParse(threshold.Text.Substring(0, 2), System.Globalization.NumberStyles.HexNumber, null, out thresholdByte)
+                    || !Byte.TryParse(threshold.Text.Substring(2, 2), System.Globalization.NumberStyles.HexNumber, null, out thresholdByte))
+                {
+                    MessageBox.Show("Error: Threshold Required (4 hexadecimal digits)");
+                    return;
+                }
+            }
+
             //11.19 add
             PauseMonitor();
 
@@ -590,10 +611,13 @@ namespace QSFPuserGUI
                     this.tb_ByteAddressDecimal.Text = "";
                     MessageBox.Show("Error: Address Required (0 to 255)");
                 }
+                else if (!Byte.TryParse(this.tb_SingleByteHexadecimal.Text.Substring(0, 2), System.Globalization.NumberStyles.HexNumber, null, out dat))
+                {
+                    MessageBox.Show("Error: Hexadecimal Data Required (00 to FF)");
+                }
                 else
                 {
                     addr = Convert.ToByte(Convert.ToInt32(this.tb_ByteAddressDecimal.Text));
-                    dat = Convert.ToByte(Convert.ToUInt32(this.tb_SingleByteHexadecimal.Text.Substring(0, 2), 16));
 
                     this.msaManager.I2CWrite(127, MemPage);
                     this.msaManager.I2CWrite(addr, dat);
@@ -940,6 +964,8 @@ namespace QSFPuserGUI
 
             this.PauseMonitor();
             this.softwarePause = true;
+            //an invalid file leaves the table as it was
+            this.msaTable.AcceptChanges();
 
             sr.ReadLine();
             sr.ReadLine();
@@ -948,14 +974,15 @@ namespace QSFPuserGUI
             for (int j = 0; j < 640; ++j)
             {
 
-                token = sr.ReadLine().Split(new char[] { ',' });
+                token = (sr.ReadLine() ?? "").Split(new char[] { ',' });
 
                 
-                this.msaTable.Rows[i][1] = token[1].Remove(0, 2);
+                this.msaTable.Rows[i][1] = token.Length > 1 && token[1].Length > 1 ? token[1].Remove(0, 2) : "";
 
                 if (!(int.TryParse(this.msaTable.Rows[i][1].ToString(), System.Globalization.NumberStyles.HexNumber, ci, out temp)))
                 {
                     MessageBox.Show("Invalid File format.", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                    this.msaTable.RejectChanges();
                     this.sr.Close();
                     this.ResumeMonitor();
                     this.softwarePause = false;
