@@ -1,3 +1,0 @@
-namespace QSFPuserGUI.app_code
-{
-}
