@@ -303,7 +303,6 @@ namespace WrapperQSFPPassiveHost
     {
         MPUSB_FAIL = 0,
         MPUSB_SUCCES = 1,
-        MPSuccess = MPUSB_SUCCES,
         MPUSB_SUCCESS_LESS_DATA = 2
     }
 }
