@@ -579,7 +579,7 @@ namespace QSFPuserGUI
                 //show the ASCII value
                 int tempVal = this.msaManager.StringIntoValue(this.tb_SingleByteHexadecimal.Text);
 
-                this.tb_SingleByteASCII.textBox.Text = Convert.ToChar(tempVal).ToString();
+                this.tb_SingleByteASCII.Text = Convert.ToChar(tempVal).ToString();
             }
 
             this.ResumeMonitor();
@@ -691,7 +691,7 @@ namespace QSFPuserGUI
                     buf = "";
 
                     //clear box stored messages
-                    this.lb_MultiByteDisplay.listBox.Items.Clear();
+                    this.lb_MultiByteDisplay.Items.Clear();
 
                     addr = Convert.ToByte(Convert.ToUInt32(this.tb_StartingAddressDecimal.Text));
 
@@ -706,7 +706,7 @@ namespace QSFPuserGUI
                         buf += Convert.ToString(Convert.ToUInt32(result[0]), 2).PadLeft(8, Convert.ToChar("0"));
                         buf = String.Format("{0,5:000}{1,7:X2}{2,4}", buf, Convert.ToChar(result[0]), "");
 
-                        this.lb_MultiByteDisplay.listBox.Items.Add(buf);
+                        this.lb_MultiByteDisplay.Items.Add(buf);
                     }
 
                 }
@@ -779,10 +779,10 @@ namespace QSFPuserGUI
             //all read contents stored in listbox and need preprocessing first
             String buf = "";
 
-            for (int i = 0; i < this.lb_MultiByteDisplay.listBox.Items.Count; i++)
+            for (int i = 0; i < this.lb_MultiByteDisplay.Items.Count; i++)
             {
                 //pre-porcess list box to standard for write in .csv file              
-                buf = this.lb_MultiByteDisplay.listBox.Items[i].ToString().Replace(" ", ",").Replace(",,", ",").
+                buf = this.lb_MultiByteDisplay.Items[i].ToString().Replace(" ", ",").Replace(",,", ",").
                                 Replace(",,", ",").Replace(",,", ",").Replace(",,", ",").Replace(",,", ",");
 
                 String temp = buf.Substring(1, buf.Length - 2);
