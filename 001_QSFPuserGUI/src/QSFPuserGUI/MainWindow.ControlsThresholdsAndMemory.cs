@@ -258,25 +258,25 @@ namespace QSFPuserGUI
             d = this.msaManager.I2CRead(94);
             data = d[0].ToString("X2");
             bitInfor = this.msaManager.StringIntoValue(data);
-            this.tb_Tx41ApplicationTableSelectxtBox6.Text = bitInfor.ToString("X2");
+            this.tb_Tx4ApplicationTableSelect.Text = bitInfor.ToString("X2");
            
             // *********** Tx3 Application Table Select address 95 ************ //
             d = this.msaManager.I2CRead(95);
             data = d[0].ToString("X2");
             bitInfor = this.msaManager.StringIntoValue(data);
-            this.tb_Tx3ApplicationTableSelectxtBox6.Text = bitInfor.ToString("X2");
+            this.tb_Tx3ApplicationTableSelect.Text = bitInfor.ToString("X2");
             
             // *********** Tx2 Application Table Select address 96 ************ //
             d = this.msaManager.I2CRead(96);
             data = d[0].ToString("X2");
             bitInfor = this.msaManager.StringIntoValue(data);
-            this.tb_Tx2ApplicationTableSelectxtBox6.Text = bitInfor.ToString("X2");
+            this.tb_Tx2ApplicationTableSelect.Text = bitInfor.ToString("X2");
             
             // *********** Tx1 Application Table Select address 97 ************ //
             d = this.msaManager.I2CRead(97);
             data = d[0].ToString("X2");
             bitInfor = this.msaManager.StringIntoValue(data);
-            this.tb_Tx1ApplicationTableSelectxtBox6.Text = bitInfor.ToString("X2");
+            this.tb_Tx1ApplicationTableSelect.Text = bitInfor.ToString("X2");
 
             ResumeMonitor();
 

@@ -309,33 +309,33 @@ namespace QSFPuserGUI
 			ResumeMonitor();
         }
 
-        private void tb_Tx41ApplicationTableSelectxtBox6_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
+        private void tb_Tx4ApplicationTableSelect_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
-			string userValue = tb_Tx41ApplicationTableSelectxtBox6.Text.ToString();
+			string userValue = tb_Tx4ApplicationTableSelect.Text.ToString();
 			PauseMonitor();
 			msaManager.RxApplicationSelect(94, userValue);
 			ResumeMonitor();
         }
 
-        private void tb_Tx3ApplicationTableSelectxtBox6_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
+        private void tb_Tx3ApplicationTableSelect_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
-			string userValue = tb_Tx3ApplicationTableSelectxtBox6.Text.ToString();
+			string userValue = tb_Tx3ApplicationTableSelect.Text.ToString();
 			PauseMonitor();
 			msaManager.RxApplicationSelect(95, userValue);
 			ResumeMonitor();
         }
 
-        private void tb_Tx2ApplicationTableSelectxtBox6_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
+        private void tb_Tx2ApplicationTableSelect_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
-			string userValue = tb_Tx2ApplicationTableSelectxtBox6.Text.ToString();
+			string userValue = tb_Tx2ApplicationTableSelect.Text.ToString();
 			PauseMonitor();
 			msaManager.RxApplicationSelect(96, userValue);
 			ResumeMonitor();
         }
 
-        private void tb_Tx1ApplicationTableSelectxtBox6_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
+        private void tb_Tx1ApplicationTableSelect_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
-			string userValue = tb_Tx1ApplicationTableSelectxtBox6.Text.ToString();
+			string userValue = tb_Tx1ApplicationTableSelect.Text.ToString();
 			PauseMonitor();
 			msaManager.RxApplicationSelect(97, userValue);
 			ResumeMonitor();
