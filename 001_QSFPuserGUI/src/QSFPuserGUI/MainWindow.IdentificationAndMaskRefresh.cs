@@ -106,15 +106,15 @@ namespace QSFPuserGUI
             int val = msaManager.StringIntoValue(hexvalue);
             if (msaManager.IsBitSet(val, BITS.BIT4))
             {
-                byte[] Xfercount = new byte[10];
+                byte[] cleiCode = new byte[10];
                 msaManager.I2CWrite(127, 2);
-                Xfercount = returnvalue = msaManager.I2CRead(0x80);
+                cleiCode = returnvalue = msaManager.I2CRead(0x80);
                 asciivalue = "";
                 hexvalue = "";
                 for (int i = 0; i < 10; ++i)
                 {
-                    hexvalue = hexvalue + Xfercount[i].ToString("X2");
-                    readvalue = msaManager.StringIntoValue((Xfercount[i].ToString("X2")));
+                    hexvalue = hexvalue + cleiCode[i].ToString("X2");
+                    readvalue = msaManager.StringIntoValue((cleiCode[i].ToString("X2")));
                     asciivalue = asciivalue + (System.Convert.ToChar(readvalue).ToString());
                 } 
                 tb_ClEICode.Text = asciivalue;

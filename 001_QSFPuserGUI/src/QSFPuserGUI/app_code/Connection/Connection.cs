@@ -25,7 +25,7 @@ namespace QSFPuserGUI.app_code.Connection
             return wrapper.GetDeviceCount();
         }
 
-        public byte SetSlaveAddress
+        public byte SlaveAddress
         {
             get { return slaveAddress; }
             set { slaveAddress = value; }
