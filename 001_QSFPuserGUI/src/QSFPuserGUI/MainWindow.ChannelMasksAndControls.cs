@@ -1,13 +1,4 @@
 using System.Windows;
-using System.Windows.Automation;
-using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
-using System.Windows.Ink;
-using System.Windows.Markup;
-using System.Windows.Media.Animation;
-using System.Windows.Media.Effects;
-using System.Windows.Media.Media3D;
-using System.Windows.Media.TextFormatting;
 using QSFPuserGUI.app_code;
 
 
@@ -15,7 +6,7 @@ namespace QSFPuserGUI {
     /// <summary>
     /// MainWindow
     /// </summary>
-    public partial class MainWindow : System.Windows.Window, System.Windows.Markup.IComponentConnector {
+    public partial class MainWindow : Window {
         
 
         private void set_clear_all_warnings() {

@@ -57,11 +57,11 @@ namespace QSFPuserGUI
             //address 234
             getEquilization = this.msaManager.ReadAddress(234,0);
 
-            lowbyte = getEquilization & this.msaManager.StringIntoValue("0F");
+            lowbyte = getEquilization & 0x0F;
             this.st_equ1.Value = lowbyte;
             this.tb_eq2.Text = this.st_equ1.Value.ToString();
 
-            highbyte = getEquilization & this.msaManager.StringIntoValue("F0");
+            highbyte = getEquilization & 0xF0;
             highbyte >>= 4;
             this.st_equ0.Value = highbyte;
             this.tb_eq1.Text = this.st_equ0.Value.ToString();
@@ -69,11 +69,11 @@ namespace QSFPuserGUI
             //address 235
             getEquilization = this.msaManager.ReadAddress(235, 0);
 
-            lowbyte = getEquilization & this.msaManager.StringIntoValue("0F");
+            lowbyte = getEquilization & 0x0F;
             this.st_equ3.Value = lowbyte;
             this.tb_eq4.Text = this.st_equ3.Value.ToString();
 
-            highbyte = getEquilization & this.msaManager.StringIntoValue("F0");
+            highbyte = getEquilization & 0xF0;
             highbyte >>= 4;
             this.st_equ2.Value = highbyte;
             this.tb_eq3.Text = this.st_equ2.Value.ToString();
@@ -82,20 +82,20 @@ namespace QSFPuserGUI
             //address 238
             getEquilization = this.msaManager.ReadAddress(238, 0);
 
-            lowbyte = getEquilization & this.msaManager.StringIntoValue("0F");
+            lowbyte = getEquilization & 0x0F;
             this.Rx_amp1.SelectedIndex = lowbyte;
 
-            highbyte = getEquilization & this.msaManager.StringIntoValue("F0");
+            highbyte = getEquilization & 0xF0;
             highbyte >>= 4;
             this.Rx_amp0.SelectedIndex = highbyte;
 
             //address 239
             getEquilization = this.msaManager.ReadAddress(239, 0);
 
-            lowbyte = getEquilization & this.msaManager.StringIntoValue("0F");
+            lowbyte = getEquilization & 0x0F;
             this.Rx_amp3.SelectedIndex = lowbyte;
 
-            highbyte = getEquilization & this.msaManager.StringIntoValue("F0");
+            highbyte = getEquilization & 0xF0;
             highbyte >>= 4;
             this.Rx_amp2.SelectedIndex = highbyte;
 
@@ -104,11 +104,11 @@ namespace QSFPuserGUI
             //address 236
             getEquilization = this.msaManager.ReadAddress(236, 0);
 
-            lowbyte = getEquilization & this.msaManager.StringIntoValue("0F");
+            lowbyte = getEquilization & 0x0F;
             this.s_pre1.Value = lowbyte;
             this.tb_pre2.Text = this.s_pre1.Value.ToString();
 
-            highbyte = getEquilization & this.msaManager.StringIntoValue("F0");
+            highbyte = getEquilization & 0xF0;
             highbyte >>= 4;
             this.s_pre0.Value = highbyte;
             this.tb_pre1.Text = this.s_pre0.Value.ToString();
@@ -116,11 +116,11 @@ namespace QSFPuserGUI
             //address 237
             getEquilization = this.msaManager.ReadAddress(237, 0);
 
-            lowbyte = getEquilization & this.msaManager.StringIntoValue("0F");
+            lowbyte = getEquilization & 0x0F;
             this.s_pre3.Value = lowbyte;
             this.tb_pre4.Text = this.s_pre3.Value.ToString();
 
-            highbyte = getEquilization & this.msaManager.StringIntoValue("F0");
+            highbyte = getEquilization & 0xF0;
             highbyte >>= 4;
             this.s_pre2.Value = highbyte;
             this.tb_pre3.Text = this.s_pre2.Value.ToString();
@@ -671,7 +671,6 @@ namespace QSFPuserGUI
 
             int myAddrDec;
 
-            String my_addr;
             String buf;
             int index = 0;
 
@@ -785,7 +784,6 @@ namespace QSFPuserGUI
                 buf = this.lb_MultiByteDisplay.Items[i].ToString().Replace(" ", ",").Replace(",,", ",").
                                 Replace(",,", ",").Replace(",,", ",").Replace(",,", ",").Replace(",,", ",");
 
-                String temp = buf.Substring(1, buf.Length - 2);
                 this.sMultiByte.WriteLine(buf.Substring(1, buf.Length - 1));
             }
 
@@ -853,7 +851,6 @@ namespace QSFPuserGUI
                 {
                     this.msaManager.I2CWrite(127, (byte)((cnt / 128) - 1));
                 }
-                i2cData = new byte[32];
                 i2cData = this.msaManager.I2CRead((byte)( cnt < 128?cnt: cnt % 128 + 128));
 
                 for (int j = 0; j < 32; ++j)

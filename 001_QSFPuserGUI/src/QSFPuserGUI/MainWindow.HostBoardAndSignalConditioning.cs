@@ -811,16 +811,12 @@ namespace QSFPuserGUI
                 {
                     msaManager.I2CWrite(127, (byte)(i / 128 - 1));
                 }
-                var data = new byte[32];
-
+                var data = msaManager.I2CRead((byte)(i < 128 ? i : i % 128 + 128));
+                for (int j = 0; j < 32; j++)
                 {
-                    data = msaManager.I2CRead((byte)(i < 128 ? i : i % 128 + 128));
-                    for (int j = 0; j < 32; j++)
-                    {
-                        msaTable.Rows[i + j][1] = data[j].ToString("X2");
-                        msaTable.Rows[i + j][2] = int.Parse(msaTable.Rows[i + j][1].ToString(), System.Globalization.NumberStyles.HexNumber);
-                        msaTable.Rows[i + j][3] = (Convert.ToChar(int.Parse(msaTable.Rows[i + j][1].ToString(), System.Globalization.NumberStyles.HexNumber)));
-                    }
+                    msaTable.Rows[i + j][1] = data[j].ToString("X2");
+                    msaTable.Rows[i + j][2] = int.Parse(msaTable.Rows[i + j][1].ToString(), System.Globalization.NumberStyles.HexNumber);
+                    msaTable.Rows[i + j][3] = (Convert.ToChar(int.Parse(msaTable.Rows[i + j][1].ToString(), System.Globalization.NumberStyles.HexNumber)));
                 }
             }
             msaGrid1.DataSource = msaTable.Copy();

@@ -96,7 +96,7 @@ namespace QSFPuserGUI
 
             msaManager.I2CWrite(127, 0);
             readvalue = msaManager.ReadAddress(0x93, 0x0);
-            readvalue = readvalue & msaManager.StringIntoValue("F0");
+            readvalue = readvalue & 0xF0;
             DeviceTechnology enumTech = (DeviceTechnology)readvalue;
             tb_DeviceTechnology.Text = enumTech.ToString();
             
@@ -106,14 +106,11 @@ namespace QSFPuserGUI
             int val = msaManager.StringIntoValue(hexvalue);
             if (msaManager.IsBitSet(val, BITS.BIT4))
             {
-                byte[] cleiCode = new byte[10];
                 msaManager.I2CWrite(127, 2);
-                cleiCode = returnvalue = msaManager.I2CRead(0x80);
+                byte[] cleiCode = msaManager.I2CRead(0x80);
                 asciivalue = "";
-                hexvalue = "";
                 for (int i = 0; i < 10; ++i)
                 {
-                    hexvalue = hexvalue + cleiCode[i].ToString("X2");
                     readvalue = msaManager.StringIntoValue((cleiCode[i].ToString("X2")));
                     asciivalue = asciivalue + (System.Convert.ToChar(readvalue).ToString());
                 } 
@@ -160,15 +157,9 @@ namespace QSFPuserGUI
                 tb_DataEncoding.Text = enumName.ToString();
             }
             
-            byte[] tech = new byte[2];
             //SONET COMP
             msaManager.I2CWrite(127, 0);
-            tech = returnvalue = msaManager.I2CRead(0x84);
-            hexvalue = "";
-            for (int ind = 0; ind < 2; ++ind)
-            {
-                hexvalue = hexvalue + tech[ind].ToString("X2");
-            }
+            byte[] tech = msaManager.I2CRead(0x84);
             int first = msaManager.StringIntoValue((tech[0].ToString("X2")));
             int second = msaManager.StringIntoValue((tech[1].ToString("X2")));
 
@@ -194,7 +185,7 @@ namespace QSFPuserGUI
 
             //Ethernet compatibility
             msaManager.I2CWrite(127, 0);
-            returnvalue = returnvalue = msaManager.I2CRead(0x83);
+            returnvalue = msaManager.I2CRead(0x83);
             hexvalue = returnvalue[0].ToString("X2");
             readvalue = msaManager.StringIntoValue(hexvalue);
             if (msaManager.IsBitSet(readvalue, BITS.BIT6))
@@ -252,14 +243,8 @@ namespace QSFPuserGUI
          
 
             //FIBER CHANNEL TRANSMITER TECHNOLOGY
-            byte[] checkcopper = new byte[2];
             msaManager.I2CWrite(127, 0);
-            checkcopper = returnvalue = msaManager.I2CRead(0x87);
-            hexvalue = "";
-            for (int i = 0; i < 2; ++i)
-            {
-                hexvalue = hexvalue + checkcopper[i].ToString("X2");
-            }
+            byte[] checkcopper = msaManager.I2CRead(0x87);
             int checkCopperlastByte = msaManager.StringIntoValue((checkcopper[0].ToString("X2")));
             int checkCopperFirstByte = msaManager.StringIntoValue((checkcopper[1].ToString("X2")));
 

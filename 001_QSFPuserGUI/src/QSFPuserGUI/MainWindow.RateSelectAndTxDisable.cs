@@ -46,22 +46,22 @@ namespace QSFPuserGUI
 				case 0:
 					msaManager.ClearBit(ref display, BITS.BIT0);
 					msaManager.ClearBit(ref display, BITS.BIT1);
-					msaManager.I2CWrite(87, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(87, display);
 					break;
 				case 1:
 					msaManager.SetBit(ref display, BITS.BIT0);
 					msaManager.ClearBit(ref display, BITS.BIT1);
-                    msaManager.I2CWrite(87, byte.Parse(display.ToString()));
+                    msaManager.I2CWrite(87, display);
 					break;
 				case 2:
 					msaManager.ClearBit(ref display, BITS.BIT0);
 					msaManager.SetBit(ref display, BITS.BIT1);
-					msaManager.I2CWrite(87, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(87, display);
 					break;
 				case 3:
 					msaManager.SetBit(ref display, BITS.BIT0);
 					msaManager.SetBit(ref display, BITS.BIT1);
-					msaManager.I2CWrite(87, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(87, display);
 					break;
 			}
 			ResumeMonitor();
@@ -76,22 +76,22 @@ namespace QSFPuserGUI
 				case 0:
 					msaManager.ClearBit(ref display, BITS.BIT2);
 					msaManager.ClearBit(ref display, BITS.BIT3);
-					msaManager.I2CWrite(87, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(87, display);
 					break;
 				case 1:
 					msaManager.SetBit(ref display, BITS.BIT2);
 					msaManager.ClearBit(ref display, BITS.BIT3);
-					msaManager.I2CWrite(87, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(87, display);
 					break;
 				case 2:
 					msaManager.ClearBit(ref display, BITS.BIT2);
 					msaManager.SetBit(ref display, BITS.BIT3);
-					msaManager.I2CWrite(87, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(87, display);
 					break;
 				case 3:
 					msaManager.SetBit(ref display, BITS.BIT2);
 					msaManager.SetBit(ref display, BITS.BIT3);
-					msaManager.I2CWrite(87, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(87, display);
 					break;
 			}
 			ResumeMonitor();
@@ -106,22 +106,22 @@ namespace QSFPuserGUI
 				case 0:
 					msaManager.ClearBit(ref display, BITS.BIT6);
 					msaManager.ClearBit(ref display, BITS.BIT7);
-					msaManager.I2CWrite(87, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(87, display);
 					break;
 				case 1:
 					msaManager.SetBit(ref display, BITS.BIT6);
 					msaManager.ClearBit(ref display, BITS.BIT7);
-					msaManager.I2CWrite(87, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(87, display);
 					break;
 				case 2:
 					msaManager.ClearBit(ref display, BITS.BIT6);
 					msaManager.SetBit(ref display, BITS.BIT7);
-					msaManager.I2CWrite(87, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(87, display);
 					break;
 				case 3:
 					msaManager.SetBit(ref display, BITS.BIT6);
 					msaManager.SetBit(ref display, BITS.BIT7);
-					msaManager.I2CWrite(87, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(87, display);
 					break;
 			}
 			ResumeMonitor();
@@ -136,22 +136,22 @@ namespace QSFPuserGUI
 				case 0:
 					msaManager.ClearBit(ref display, BITS.BIT4);
 					msaManager.ClearBit(ref display, BITS.BIT5);
-					msaManager.I2CWrite(87, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(87, display);
 					break;
 				case 1:
 					msaManager.SetBit(ref display, BITS.BIT4);
 					msaManager.ClearBit(ref display, BITS.BIT5);
-					msaManager.I2CWrite(87, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(87, display);
 					break;
 				case 2:
 					msaManager.ClearBit(ref display, BITS.BIT4);
 					msaManager.SetBit(ref display, BITS.BIT5);
-					msaManager.I2CWrite(87, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(87, display);
 					break;
 				case 3:
 					msaManager.SetBit(ref display, BITS.BIT4);
 					msaManager.SetBit(ref display, BITS.BIT5);
-					msaManager.I2CWrite(87, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(87, display);
 					break;
 			}
 			ResumeMonitor();
@@ -166,22 +166,22 @@ namespace QSFPuserGUI
 				case 0:
 					msaManager.ClearBit(ref display, BITS.BIT6);
 					msaManager.ClearBit(ref display, BITS.BIT7);
-					msaManager.I2CWrite(88, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(88, display);
 					break;
 				case 1:
 					msaManager.SetBit(ref display, BITS.BIT6);
 					msaManager.ClearBit(ref display, BITS.BIT7);
-					msaManager.I2CWrite(88, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(88, display);
 					break;
 				case 2:
 					msaManager.ClearBit(ref display, BITS.BIT6);
 					msaManager.SetBit(ref display, BITS.BIT7);
-					msaManager.I2CWrite(88, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(88, display);
 					break;
 				case 3:
 					msaManager.SetBit(ref display, BITS.BIT6);
 					msaManager.SetBit(ref display, BITS.BIT7);
-					msaManager.I2CWrite(88, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(88, display);
 					break;
 			}
 			ResumeMonitor();
@@ -196,22 +196,22 @@ namespace QSFPuserGUI
 				case 0:
 					msaManager.ClearBit(ref display, BITS.BIT4);
 					msaManager.ClearBit(ref display, BITS.BIT5);
-					msaManager.I2CWrite(88, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(88, display);
 					break;
 				case 1:
 					msaManager.SetBit(ref display, BITS.BIT4);
 					msaManager.ClearBit(ref display, BITS.BIT5);
-					msaManager.I2CWrite(88, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(88, display);
 					break;
 				case 2:
 					msaManager.ClearBit(ref display, BITS.BIT4);
 					msaManager.SetBit(ref display, BITS.BIT5);
-					msaManager.I2CWrite(88, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(88, display);
 					break;
 				case 3:
 					msaManager.SetBit(ref display, BITS.BIT4);
 					msaManager.SetBit(ref display, BITS.BIT5);
-					msaManager.I2CWrite(88, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(88, display);
 					break;
 			}
 			ResumeMonitor();
@@ -226,22 +226,22 @@ namespace QSFPuserGUI
 				case 0:
 					msaManager.ClearBit(ref display, BITS.BIT2);
 					msaManager.ClearBit(ref display, BITS.BIT3);
-					msaManager.I2CWrite(88, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(88, display);
 					break;
 				case 1:
 					msaManager.SetBit(ref display, BITS.BIT2);
 					msaManager.ClearBit(ref display, BITS.BIT3);
-					msaManager.I2CWrite(88, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(88, display);
 					break;
 				case 2:
 					msaManager.ClearBit(ref display, BITS.BIT2);
 					msaManager.SetBit(ref display, BITS.BIT3);
-					msaManager.I2CWrite(88, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(88, display);
 					break;
 				case 3:
 					msaManager.SetBit(ref display, BITS.BIT2);
 					msaManager.SetBit(ref display, BITS.BIT3);
-					msaManager.I2CWrite(88, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(88, display);
 					break;
 			}
 			ResumeMonitor();
@@ -255,22 +255,22 @@ namespace QSFPuserGUI
 				case 0:
 					msaManager.ClearBit(ref display, BITS.BIT0);
 					msaManager.ClearBit(ref display, BITS.BIT1);
-					msaManager.I2CWrite(88, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(88, display);
 					break;
 				case 1:
 					msaManager.SetBit(ref display, BITS.BIT0);
 					msaManager.ClearBit(ref display, BITS.BIT1);
-					msaManager.I2CWrite(88, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(88, display);
 					break;
 				case 2:
 					msaManager.ClearBit(ref display, BITS.BIT0);
 					msaManager.SetBit(ref display, BITS.BIT1);
-					msaManager.I2CWrite(88, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(88, display);
 					break;
 				case 3:
 					msaManager.SetBit(ref display, BITS.BIT0);
 					msaManager.SetBit(ref display, BITS.BIT1);
-					msaManager.I2CWrite(88, byte.Parse(display.ToString()));
+					msaManager.I2CWrite(88, display);
 					break;
 			}
 
@@ -279,7 +279,7 @@ namespace QSFPuserGUI
 
         private void tb_Rx4ApplicationTableSelect_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
-			string userValue = tb_Rx4ApplicationTableSelect.Text.ToString();
+			string userValue = tb_Rx4ApplicationTableSelect.Text;
 			PauseMonitor();
 			msaManager.RxApplicationSelect(89, userValue);
 			ResumeMonitor();
@@ -287,7 +287,7 @@ namespace QSFPuserGUI
 
         private void tb_Rx3ApplicationTableSelect_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
-			string userValue = tb_Rx3ApplicationTableSelect.Text.ToString();
+			string userValue = tb_Rx3ApplicationTableSelect.Text;
 			PauseMonitor();
 			msaManager.RxApplicationSelect(90, userValue);
 			ResumeMonitor();
@@ -295,7 +295,7 @@ namespace QSFPuserGUI
 
         private void tb_Rx2ApplicationTableSelect_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
-			string userValue = tb_Rx2ApplicationTableSelect.Text.ToString();
+			string userValue = tb_Rx2ApplicationTableSelect.Text;
 			PauseMonitor();
 			msaManager.RxApplicationSelect(91, userValue);
 			ResumeMonitor();
@@ -303,7 +303,7 @@ namespace QSFPuserGUI
 
         private void tb_Rx1ApplicationTableSelect_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
-			string userValue = tb_Rx1ApplicationTableSelect.Text.ToString();
+			string userValue = tb_Rx1ApplicationTableSelect.Text;
 			PauseMonitor();
 			msaManager.RxApplicationSelect(92, userValue);
 			ResumeMonitor();
@@ -311,7 +311,7 @@ namespace QSFPuserGUI
 
         private void tb_Tx4ApplicationTableSelect_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
-			string userValue = tb_Tx4ApplicationTableSelect.Text.ToString();
+			string userValue = tb_Tx4ApplicationTableSelect.Text;
 			PauseMonitor();
 			msaManager.RxApplicationSelect(94, userValue);
 			ResumeMonitor();
@@ -319,7 +319,7 @@ namespace QSFPuserGUI
 
         private void tb_Tx3ApplicationTableSelect_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
-			string userValue = tb_Tx3ApplicationTableSelect.Text.ToString();
+			string userValue = tb_Tx3ApplicationTableSelect.Text;
 			PauseMonitor();
 			msaManager.RxApplicationSelect(95, userValue);
 			ResumeMonitor();
@@ -327,7 +327,7 @@ namespace QSFPuserGUI
 
         private void tb_Tx2ApplicationTableSelect_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
-			string userValue = tb_Tx2ApplicationTableSelect.Text.ToString();
+			string userValue = tb_Tx2ApplicationTableSelect.Text;
 			PauseMonitor();
 			msaManager.RxApplicationSelect(96, userValue);
 			ResumeMonitor();
@@ -335,7 +335,7 @@ namespace QSFPuserGUI
 
         private void tb_Tx1ApplicationTableSelect_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
-			string userValue = tb_Tx1ApplicationTableSelect.Text.ToString();
+			string userValue = tb_Tx1ApplicationTableSelect.Text;
 			PauseMonitor();
 			msaManager.RxApplicationSelect(97, userValue);
 			ResumeMonitor();

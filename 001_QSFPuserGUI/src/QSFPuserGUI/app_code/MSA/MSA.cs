@@ -168,7 +168,6 @@ namespace QSFPuserGUI.app_code.MSA
         //function takes a hex value and convertes it into the binary string for use in Logic flags and other evaluations
         public string hex2binary(string hexvalue)
         {
-            tempReadString = "";
             tempReadString = Convert.ToString(Convert.ToInt32(hexvalue, 16), 2);
             return tempReadString;
         }
@@ -294,7 +293,6 @@ namespace QSFPuserGUI.app_code.MSA
 
         public int ReadAddresses(int address, int index, ref byte[] ReadBuff)
         {
-            ReadBuff = new byte[32];
             return ReadBuffer(cn.I2CReadd(MSAUsbInstance,address,ref ReadBuff), index);
         }
 
