@@ -100,7 +100,7 @@ namespace QSFPuserGUI
 
         #endregion
 
-        #region Tab2
+        #region Host board
         private void b_AboutUs_Click(object sender, RoutedEventArgs e)
         {
             About abt = new About();
@@ -229,7 +229,7 @@ namespace QSFPuserGUI
 
         #endregion
 
-        #region Tab4
+        #region Module pins and page number
         private void chk_lpmodeL_Click(object sender, RoutedEventArgs e)
         {
             if (!msaManager.IsConnected())
