@@ -161,6 +161,16 @@ namespace QSFPuserGUI.Tests
         }
 
         [Fact]
+        public void ReadsTheLatchedFlagsIntoTheMonitorsBuffer()
+        {
+            Write(0, 3, 0x5A, 0x0F, 0x00, 0xC0);
+            byte[] flags = new byte[1];
+
+            Assert.Equal(0x5A, msa.ReadAddresses(3, 0, ref flags));
+            Assert.Equal(new byte[] { 0x5A, 0x0F, 0x00, 0xC0 }, flags.Take(4));
+        }
+
+        [Fact]
         public void SeesTheInterruptOnThePortAndInTheStatusByte()
         {
             Write(0, 2, 0x02);
