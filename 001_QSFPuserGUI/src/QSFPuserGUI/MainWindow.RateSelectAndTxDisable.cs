@@ -41,27 +41,27 @@ namespace QSFPuserGUI
         private void cb_Rx1RateRange_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
 			PauseMonitor();
-			display = msaManager.ReadAddress(87, 0);
+			rateSelectByte = msaManager.ReadAddress(87, 0);
 			switch (cb_Rx1RateRange.SelectedIndex) { 
 				case 0:
-					msaManager.ClearBit(ref display, BITS.BIT0);
-					msaManager.ClearBit(ref display, BITS.BIT1);
-					msaManager.I2CWrite(87, display);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT0);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT1);
+					msaManager.I2CWrite(87, rateSelectByte);
 					break;
 				case 1:
-					msaManager.SetBit(ref display, BITS.BIT0);
-					msaManager.ClearBit(ref display, BITS.BIT1);
-                    msaManager.I2CWrite(87, display);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT0);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT1);
+                    msaManager.I2CWrite(87, rateSelectByte);
 					break;
 				case 2:
-					msaManager.ClearBit(ref display, BITS.BIT0);
-					msaManager.SetBit(ref display, BITS.BIT1);
-					msaManager.I2CWrite(87, display);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT0);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT1);
+					msaManager.I2CWrite(87, rateSelectByte);
 					break;
 				case 3:
-					msaManager.SetBit(ref display, BITS.BIT0);
-					msaManager.SetBit(ref display, BITS.BIT1);
-					msaManager.I2CWrite(87, display);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT0);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT1);
+					msaManager.I2CWrite(87, rateSelectByte);
 					break;
 			}
 			ResumeMonitor();
@@ -70,28 +70,28 @@ namespace QSFPuserGUI
         private void cb_Rx2RateRange_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
 			PauseMonitor();
-			display = msaManager.ReadAddress(87, 0);
+			rateSelectByte = msaManager.ReadAddress(87, 0);
 			switch (cb_Rx2RateRange.SelectedIndex)
 			{
 				case 0:
-					msaManager.ClearBit(ref display, BITS.BIT2);
-					msaManager.ClearBit(ref display, BITS.BIT3);
-					msaManager.I2CWrite(87, display);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT2);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT3);
+					msaManager.I2CWrite(87, rateSelectByte);
 					break;
 				case 1:
-					msaManager.SetBit(ref display, BITS.BIT2);
-					msaManager.ClearBit(ref display, BITS.BIT3);
-					msaManager.I2CWrite(87, display);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT2);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT3);
+					msaManager.I2CWrite(87, rateSelectByte);
 					break;
 				case 2:
-					msaManager.ClearBit(ref display, BITS.BIT2);
-					msaManager.SetBit(ref display, BITS.BIT3);
-					msaManager.I2CWrite(87, display);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT2);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT3);
+					msaManager.I2CWrite(87, rateSelectByte);
 					break;
 				case 3:
-					msaManager.SetBit(ref display, BITS.BIT2);
-					msaManager.SetBit(ref display, BITS.BIT3);
-					msaManager.I2CWrite(87, display);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT2);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT3);
+					msaManager.I2CWrite(87, rateSelectByte);
 					break;
 			}
 			ResumeMonitor();
@@ -100,28 +100,28 @@ namespace QSFPuserGUI
         private void cb_Rx4RateRange_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
 			PauseMonitor();
-			display = msaManager.ReadAddress(87, 0);
+			rateSelectByte = msaManager.ReadAddress(87, 0);
 			switch (cb_Rx4RateRange.SelectedIndex)
 			{
 				case 0:
-					msaManager.ClearBit(ref display, BITS.BIT6);
-					msaManager.ClearBit(ref display, BITS.BIT7);
-					msaManager.I2CWrite(87, display);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT6);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT7);
+					msaManager.I2CWrite(87, rateSelectByte);
 					break;
 				case 1:
-					msaManager.SetBit(ref display, BITS.BIT6);
-					msaManager.ClearBit(ref display, BITS.BIT7);
-					msaManager.I2CWrite(87, display);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT6);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT7);
+					msaManager.I2CWrite(87, rateSelectByte);
 					break;
 				case 2:
-					msaManager.ClearBit(ref display, BITS.BIT6);
-					msaManager.SetBit(ref display, BITS.BIT7);
-					msaManager.I2CWrite(87, display);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT6);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT7);
+					msaManager.I2CWrite(87, rateSelectByte);
 					break;
 				case 3:
-					msaManager.SetBit(ref display, BITS.BIT6);
-					msaManager.SetBit(ref display, BITS.BIT7);
-					msaManager.I2CWrite(87, display);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT6);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT7);
+					msaManager.I2CWrite(87, rateSelectByte);
 					break;
 			}
 			ResumeMonitor();
@@ -130,28 +130,28 @@ namespace QSFPuserGUI
         private void cb_Rx3RateRange_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
 			PauseMonitor();
-			display = msaManager.ReadAddress(87, 0);
+			rateSelectByte = msaManager.ReadAddress(87, 0);
 			switch (cb_Rx3RateRange.SelectedIndex)
 			{
 				case 0:
-					msaManager.ClearBit(ref display, BITS.BIT4);
-					msaManager.ClearBit(ref display, BITS.BIT5);
-					msaManager.I2CWrite(87, display);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT4);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT5);
+					msaManager.I2CWrite(87, rateSelectByte);
 					break;
 				case 1:
-					msaManager.SetBit(ref display, BITS.BIT4);
-					msaManager.ClearBit(ref display, BITS.BIT5);
-					msaManager.I2CWrite(87, display);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT4);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT5);
+					msaManager.I2CWrite(87, rateSelectByte);
 					break;
 				case 2:
-					msaManager.ClearBit(ref display, BITS.BIT4);
-					msaManager.SetBit(ref display, BITS.BIT5);
-					msaManager.I2CWrite(87, display);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT4);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT5);
+					msaManager.I2CWrite(87, rateSelectByte);
 					break;
 				case 3:
-					msaManager.SetBit(ref display, BITS.BIT4);
-					msaManager.SetBit(ref display, BITS.BIT5);
-					msaManager.I2CWrite(87, display);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT4);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT5);
+					msaManager.I2CWrite(87, rateSelectByte);
 					break;
 			}
 			ResumeMonitor();
@@ -160,28 +160,28 @@ namespace QSFPuserGUI
         private void cb_Tx4RateRange_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
 			PauseMonitor();
-			display = msaManager.ReadAddress(88, 0);
+			rateSelectByte = msaManager.ReadAddress(88, 0);
 			switch (cb_Tx4RateRange.SelectedIndex)
 			{
 				case 0:
-					msaManager.ClearBit(ref display, BITS.BIT6);
-					msaManager.ClearBit(ref display, BITS.BIT7);
-					msaManager.I2CWrite(88, display);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT6);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT7);
+					msaManager.I2CWrite(88, rateSelectByte);
 					break;
 				case 1:
-					msaManager.SetBit(ref display, BITS.BIT6);
-					msaManager.ClearBit(ref display, BITS.BIT7);
-					msaManager.I2CWrite(88, display);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT6);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT7);
+					msaManager.I2CWrite(88, rateSelectByte);
 					break;
 				case 2:
-					msaManager.ClearBit(ref display, BITS.BIT6);
-					msaManager.SetBit(ref display, BITS.BIT7);
-					msaManager.I2CWrite(88, display);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT6);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT7);
+					msaManager.I2CWrite(88, rateSelectByte);
 					break;
 				case 3:
-					msaManager.SetBit(ref display, BITS.BIT6);
-					msaManager.SetBit(ref display, BITS.BIT7);
-					msaManager.I2CWrite(88, display);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT6);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT7);
+					msaManager.I2CWrite(88, rateSelectByte);
 					break;
 			}
 			ResumeMonitor();
@@ -190,28 +190,28 @@ namespace QSFPuserGUI
         private void cb_Tx3RateRange_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
 			PauseMonitor();
-			display = msaManager.ReadAddress(88, 0);
+			rateSelectByte = msaManager.ReadAddress(88, 0);
 			switch (cb_Tx3RateRange.SelectedIndex)
 			{
 				case 0:
-					msaManager.ClearBit(ref display, BITS.BIT4);
-					msaManager.ClearBit(ref display, BITS.BIT5);
-					msaManager.I2CWrite(88, display);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT4);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT5);
+					msaManager.I2CWrite(88, rateSelectByte);
 					break;
 				case 1:
-					msaManager.SetBit(ref display, BITS.BIT4);
-					msaManager.ClearBit(ref display, BITS.BIT5);
-					msaManager.I2CWrite(88, display);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT4);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT5);
+					msaManager.I2CWrite(88, rateSelectByte);
 					break;
 				case 2:
-					msaManager.ClearBit(ref display, BITS.BIT4);
-					msaManager.SetBit(ref display, BITS.BIT5);
-					msaManager.I2CWrite(88, display);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT4);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT5);
+					msaManager.I2CWrite(88, rateSelectByte);
 					break;
 				case 3:
-					msaManager.SetBit(ref display, BITS.BIT4);
-					msaManager.SetBit(ref display, BITS.BIT5);
-					msaManager.I2CWrite(88, display);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT4);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT5);
+					msaManager.I2CWrite(88, rateSelectByte);
 					break;
 			}
 			ResumeMonitor();
@@ -220,28 +220,28 @@ namespace QSFPuserGUI
         private void cb_Tx2RateRange_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
 			PauseMonitor();
-			display = msaManager.ReadAddress(88, 0);
+			rateSelectByte = msaManager.ReadAddress(88, 0);
 			switch (cb_Tx2RateRange.SelectedIndex)
 			{
 				case 0:
-					msaManager.ClearBit(ref display, BITS.BIT2);
-					msaManager.ClearBit(ref display, BITS.BIT3);
-					msaManager.I2CWrite(88, display);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT2);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT3);
+					msaManager.I2CWrite(88, rateSelectByte);
 					break;
 				case 1:
-					msaManager.SetBit(ref display, BITS.BIT2);
-					msaManager.ClearBit(ref display, BITS.BIT3);
-					msaManager.I2CWrite(88, display);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT2);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT3);
+					msaManager.I2CWrite(88, rateSelectByte);
 					break;
 				case 2:
-					msaManager.ClearBit(ref display, BITS.BIT2);
-					msaManager.SetBit(ref display, BITS.BIT3);
-					msaManager.I2CWrite(88, display);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT2);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT3);
+					msaManager.I2CWrite(88, rateSelectByte);
 					break;
 				case 3:
-					msaManager.SetBit(ref display, BITS.BIT2);
-					msaManager.SetBit(ref display, BITS.BIT3);
-					msaManager.I2CWrite(88, display);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT2);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT3);
+					msaManager.I2CWrite(88, rateSelectByte);
 					break;
 			}
 			ResumeMonitor();
@@ -250,27 +250,27 @@ namespace QSFPuserGUI
         private void cb_Tx1RateRange_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
 			PauseMonitor();
-			display = msaManager.ReadAddress(88, 0);
+			rateSelectByte = msaManager.ReadAddress(88, 0);
 			switch (cb_Tx1RateRange.SelectedIndex) { 
 				case 0:
-					msaManager.ClearBit(ref display, BITS.BIT0);
-					msaManager.ClearBit(ref display, BITS.BIT1);
-					msaManager.I2CWrite(88, display);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT0);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT1);
+					msaManager.I2CWrite(88, rateSelectByte);
 					break;
 				case 1:
-					msaManager.SetBit(ref display, BITS.BIT0);
-					msaManager.ClearBit(ref display, BITS.BIT1);
-					msaManager.I2CWrite(88, display);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT0);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT1);
+					msaManager.I2CWrite(88, rateSelectByte);
 					break;
 				case 2:
-					msaManager.ClearBit(ref display, BITS.BIT0);
-					msaManager.SetBit(ref display, BITS.BIT1);
-					msaManager.I2CWrite(88, display);
+					msaManager.ClearBit(ref rateSelectByte, BITS.BIT0);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT1);
+					msaManager.I2CWrite(88, rateSelectByte);
 					break;
 				case 3:
-					msaManager.SetBit(ref display, BITS.BIT0);
-					msaManager.SetBit(ref display, BITS.BIT1);
-					msaManager.I2CWrite(88, display);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT0);
+					msaManager.SetBit(ref rateSelectByte, BITS.BIT1);
+					msaManager.I2CWrite(88, rateSelectByte);
 					break;
 			}
 

@@ -54,7 +54,7 @@ namespace QSFPuserGUI
         private uint deviceCount;
         private int delay;
         private byte MemPage;
-        private int display;
+        private int rateSelectByte;
         private StreamReader sp;
         private StreamReader sr;
         private FileStream fPage00;
