@@ -59,8 +59,12 @@ namespace QSFPuserGUI.Tests
             Write(3, 128, 0x11);
             Write(0, 128, 0x0D);
             Assert.Equal("QSFP_Plus", msa.ModuleID());
+            Write(0, 128, 0x0E);
+            Assert.Equal("CXP", msa.ModuleID());
+            Write(0, 128, 0x12);
+            Assert.Equal("CXP_28", msa.ModuleID());
             Write(0, 128, 0x20);
-            Assert.Equal(Identifier.RESERVED.ToString(), msa.ModuleID());
+            Assert.Equal("RESERVED", msa.ModuleID());
             Write(0, 128, 0x80);
             Assert.Equal("VENDOR_SPECIFIC", msa.ModuleID());
         }

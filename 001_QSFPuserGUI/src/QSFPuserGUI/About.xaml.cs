@@ -28,10 +28,13 @@ namespace QSFPuserGUI
         {
             try
             {
-                 string thisExePath =System.IO.Directory.GetCurrentDirectory();
+                 string thisExePath =System.Windows.Forms.Application.StartupPath;
                  Process.Start(thisExePath + "\\Full MSA QSFP+ LoopBack v0.2-e Software Release Notes.docx");
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
         private void RequestNavigateHandler(object sender, RequestNavigateEventArgs e)
         {

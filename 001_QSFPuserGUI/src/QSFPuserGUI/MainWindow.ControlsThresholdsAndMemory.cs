@@ -766,7 +766,7 @@ namespace QSFPuserGUI
                 return;
             }
 
-            this.fMultiByte = new FileStream(dlg.FileName.Replace(".csv", "") + ".csv",
+            this.fMultiByte = new FileStream(dlg.FileName.EndsWith(".csv") ? dlg.FileName : dlg.FileName + ".csv",
                 FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
 
             this.sMultiByte = new StreamWriter(this.fMultiByte, System.Text.Encoding.ASCII);
@@ -956,7 +956,7 @@ namespace QSFPuserGUI
             this.sr = new StreamReader(dlg.FileName);
             String[] token;
 
-            int temp = 0;
+            byte temp = 0;
             System.Globalization.CultureInfo ci = System.Globalization.CultureInfo.InvariantCulture;
 
             this.PauseMonitor();
@@ -976,7 +976,7 @@ namespace QSFPuserGUI
                 
                 this.msaTable.Rows[i][1] = token.Length > 1 && token[1].Length > 1 ? token[1].Remove(0, 2) : "";
 
-                if (!(int.TryParse(this.msaTable.Rows[i][1].ToString(), System.Globalization.NumberStyles.HexNumber, ci, out temp)))
+                if (!(byte.TryParse(this.msaTable.Rows[i][1].ToString(), System.Globalization.NumberStyles.HexNumber, ci, out temp)))
                 {
                     MessageBox.Show("Invalid File format.", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                     this.msaTable.RejectChanges();
@@ -1012,7 +1012,7 @@ namespace QSFPuserGUI
 
             if (dlg.ShowDialog() != System.Windows.Forms.DialogResult.OK) return;
 
-            this.fGrid = new FileStream(dlg.FileName.Replace(".csv", "") + ".csv",
+            this.fGrid = new FileStream(dlg.FileName.EndsWith(".csv") ? dlg.FileName : dlg.FileName + ".csv",
                 FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
 
             this.sGrid = new StreamWriter(this.fGrid, System.Text.Encoding.ASCII);

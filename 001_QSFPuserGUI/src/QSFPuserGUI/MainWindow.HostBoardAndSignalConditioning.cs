@@ -48,13 +48,13 @@ namespace QSFPuserGUI
             sp.ReadLine();
             sp.ReadLine();
             string[] data;
-            int intOut = 0;
+            byte intOut = 0;
             int cnt = 128;
             while (sp.Peek() > 0 && cnt < 256)
             {
                 data = sp.ReadLine().Split(',');
                 msaTable.Rows[cnt][1] = data.Length > 1 && data[1].Length > 1 ? data[1].Remove(0, 2) : "";
-                if (!int.TryParse(msaTable.Rows[cnt][1].ToString(), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out intOut))
+                if (!byte.TryParse(msaTable.Rows[cnt][1].ToString(), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out intOut))
                 {
                     MessageBox.Show("Invalid File format.", "Error", MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                     msaTable.RejectChanges();
@@ -82,7 +82,7 @@ namespace QSFPuserGUI
             {
                 return;
             }
-            fPage00 = new FileStream(dlgSave.FileName.Replace(".csv", "") + ".csv", FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
+            fPage00 = new FileStream(dlgSave.FileName.EndsWith(".csv") ? dlgSave.FileName : dlgSave.FileName + ".csv", FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
             sPage00 = new StreamWriter(fPage00, Encoding.ASCII);
             sPage00.WriteLine(DateTime.Now);
             sPage00.WriteLine("QSFP passive host: Page00");
@@ -848,13 +848,13 @@ namespace QSFPuserGUI
             sp.ReadLine();
             sp.ReadLine();
             string[] data;
-            int intOut = 0;
+            byte intOut = 0;
             int cnt = 128;
             while (sp.Peek() > 0 && cnt < 256)
             {
                 data = sp.ReadLine().Split(',');
                 msaTable.Rows[cnt][1] = data.Length > 1 && data[1].Length > 1 ? data[1].Remove(0, 2) : "";
-                if (!int.TryParse(msaTable.Rows[cnt][1].ToString(), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out intOut))
+                if (!byte.TryParse(msaTable.Rows[cnt][1].ToString(), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out intOut))
                 {
                     MessageBox.Show("Invalid File format.", "Error", MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                     msaTable.RejectChanges();
@@ -883,7 +883,7 @@ namespace QSFPuserGUI
             }
             sr = new StreamReader(dlgOpen.FileName);
             string[] data;
-            int intOut = 0;
+            byte intOut = 0;
             var provider = CultureInfo.InvariantCulture;
             PauseMonitor();
             softwarePause = true;
@@ -897,7 +897,7 @@ namespace QSFPuserGUI
             {
                 data = (sr.ReadLine() ?? "").Split(',');
                 msaTable.Rows[incrementor][1] = data.Length > 1 && data[1].Length > 1 ? data[1].Remove(0, 2) : "";
-                if (!int.TryParse(msaTable.Rows[incrementor][1].ToString(), System.Globalization.NumberStyles.HexNumber, provider, out intOut))
+                if (!byte.TryParse(msaTable.Rows[incrementor][1].ToString(), System.Globalization.NumberStyles.HexNumber, provider, out intOut))
                 {
                     MessageBox.Show("Invalid File format.", "Error", MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                     msaTable.RejectChanges();

@@ -105,14 +105,14 @@ namespace QSFPuserGUI.app_code
         QSFP_28 = 0x11,                      // QSFP28
         CXP_28 = 0x12,                      // CXP2 (aka CXP28)
 
-        /* 0x12-0x7f : Reserved
+        /* 0x13-0x7f : Reserved
          
          * */
 
 
 
         /*0x80-0xff: Vendor-specific*******/
-        RESERVED= 0xe,
+        RESERVED= 0x13,
         VENDOR_SPECIFIC = 0x80
     }
 

@@ -501,9 +501,9 @@ namespace QSFPuserGUI.app_code.MSA
             I2CWrite(127, 0x00);        //select register 127
             tempInt = ReadAddress(128, 0);      //return the first byte value of the buffer which is the value of register 128
             Identifier id = (Identifier)((byte)tempInt);
-            if (tempInt >= 0x12 && tempInt <= 127)
+            if (tempInt >= 0x13 && tempInt <= 127)
             {
-                return Identifier.CXP.ToString();
+                return Identifier.RESERVED.ToString();
             }
             else if (tempInt >= 0x80 && tempInt <= 255)
             {
