@@ -21,6 +21,9 @@ namespace QSFPuserGUI.Tests
                 Assert.Equal(0x2A, info.FWDeviceID);
                 Assert.Equal(1, info.FWRev);
                 Assert.Matches(new Regex(@"^\d{4}-\d{2}-\d{2} \d{2}:\d{2}:\d{2}$"), info.DateAndTime);
+
+                Assert.Equal(MPResult.MPUSB_SUCCES, host.Ping(0, ref info));
+                Assert.Matches(new Regex(@"^\d{4}-\d{2}-\d{2} \d{2}:\d{2}:\d{2}$"), info.DateAndTime);
             }
             finally
             {
@@ -47,6 +50,26 @@ namespace QSFPuserGUI.Tests
             finally
             {
                 System.Environment.SetEnvironmentVariable("ML4021_DEVICES", null);
+            }
+        }
+
+        [Fact]
+        public void KeepsAnOpenPortConnectedWhenTheAdapterCountChanges()
+        {
+            WrapperQSFPPassiveHost.WrapperQSFPPassiveHost host = new WrapperQSFPPassiveHost.WrapperQSFPPassiveHost();
+            host.GetDeviceCount();
+            Assert.Equal(MPResult.MPUSB_SUCCES, host.OpenUSBPort(0));
+            System.Environment.SetEnvironmentVariable("ML4021_DEVICES", "2");
+            try
+            {
+                Assert.Equal(2u, host.GetDeviceCount());
+                Assert.True(host.IsConnected(0));
+                Assert.Equal(MPResult.MPUSB_SUCCES, host.I2C_write(0, 0xA0, 127, 0));
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("ML4021_DEVICES", null);
+                host.CloseUSBPort(0);
             }
         }
 

@@ -139,7 +139,7 @@ namespace WrapperQSFPPassiveHost
             uint Count = apiGetDeviceCount();
             if (Count != devicesChange)
             {
-                isConnected = new bool[Count];
+                Array.Resize(ref isConnected, (int)Count);
                 devicesChange = Count;
             }
             return (Count);
@@ -157,6 +157,7 @@ namespace WrapperQSFPPassiveHost
                 {
                     PingInfo.FWDeviceID = PingBuff[0];
                     PingInfo.FWRev = PingBuff[1];
+                    PingInfo.DateAndTime = "";
                     for (int i = 2; i < 21; i++)
                         PingInfo.DateAndTime += ((char)PingBuff[i]).ToString();
                 }
@@ -219,7 +220,8 @@ namespace WrapperQSFPPassiveHost
 
             Status = apiI2C_Write(ClassInstance, SlaveAddress, OutBuff, 1, 1, 0);
 
-            Status = apiI2C_Read(ClassInstance, SlaveAddress, (byte)ReadBuff.Length, ReadBuff, 1, 1);
+            if (Status == MPResult.MPUSB_SUCCES)
+                Status = apiI2C_Read(ClassInstance, SlaveAddress, (byte)ReadBuff.Length, ReadBuff, 1, 1);
             System.Threading.Thread.Sleep(5);
 
             return Status;
